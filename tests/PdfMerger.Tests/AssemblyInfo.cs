@@ -1,0 +1,4 @@
+using Xunit;
+
+// WinForms wants one thread at a time.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
