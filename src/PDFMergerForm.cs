@@ -18,7 +18,6 @@ namespace PdfMerger
         private List<string> mFileList;
         private string mOutputPath;
         private Thread mThread;
-        private bool mMerged;
         private IContainer components;
         private Label lbMessage;
         private ProgressBar progressBar1;
@@ -47,17 +46,18 @@ namespace PdfMerger
             });
         }
 
-        private void Exit()
+        private void Exit(DialogResult result)
         {
             base.Invoke((MethodInvoker)delegate
             {
-                base.DialogResult = this.mMerged ? DialogResult.OK : DialogResult.Abort;
+                base.DialogResult = result;
                 base.Close();
             });
         }
 
         private void mergeThread()
         {
+            DialogResult result = DialogResult.Abort;
             try
             {
                 using (FileStream stream = new FileStream(this.mOutputPath, FileMode.Create))
@@ -78,12 +78,12 @@ namespace PdfMerger
                     }
                     document.Close();
                 }
-                this.mMerged = true;
+                result = DialogResult.OK;
             }
             catch
             {
             }
-            this.Exit();
+            this.Exit(result);
         }
 
         protected override void Dispose(bool disposing)
