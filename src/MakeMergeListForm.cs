@@ -8,7 +8,7 @@ namespace PdfMerger
 
     /// <summary>
     /// Modal progress dialog that appends rows to the caller's grid from a worker thread. It closes
-    /// with OK only if every given path ends in .pdf.
+    /// with OK only if every given path ends in .pdf and can be read as a PDF.
     /// </summary>
     public class MakeMergeListForm : Form
     {
@@ -82,7 +82,15 @@ namespace PdfMerger
                 // ToLower makes the check case-insensitive, so "A.PDF" is accepted.
                 if (!(Path.GetExtension(text).ToLower() != ".pdf"))
                 {
-                    this.addFileName(text);
+                    try
+                    {
+                        this.addFileName(text);
+                    }
+                    catch (Exception)
+                    {
+                        // A corrupt, locked or unreadable file is skipped like a non-PDF path.
+                        continue;
+                    }
                     MakeMergeListForm makeMergeListForm = this;
                     int num = makeMergeListForm.mCurrentCount + 1;
                     makeMergeListForm.mCurrentCount = num;

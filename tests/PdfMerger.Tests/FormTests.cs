@@ -92,7 +92,7 @@ namespace PdfMerger.Tests
         }
 
         [Fact]
-        public void AddFillsRowsInInputOrderAndSkipsNonPdf()
+        public void AddFillsRowsInInputOrderAndSkipsNonPdfAndUnreadable()
         {
             string[] paths = this.MakeThreePdfs();
             Assert.Equal(DialogResult.OK, this.AddToGrid(paths));
@@ -104,6 +104,11 @@ namespace PdfMerger.Tests
             File.WriteAllText(notes, "not a pdf");
             Assert.Equal(DialogResult.Abort, this.AddToGrid(paths[0], notes));
             Assert.Equal(new[] { "a.pdf", "b.pdf", "c.pdf", "a.pdf" }, this.GridNames());
+
+            string broken = Path.Combine(this.dir, "broken.pdf");
+            File.WriteAllText(broken, "not a pdf");
+            Assert.Equal(DialogResult.Abort, this.AddToGrid(broken, paths[1]));
+            Assert.Equal(new[] { "a.pdf", "b.pdf", "c.pdf", "a.pdf", "b.pdf" }, this.GridNames());
         }
 
         [Fact]
