@@ -41,11 +41,13 @@ namespace PdfMerger
 
         private void addFileName(string fileName)
         {
+            // The file is parsed here on the worker thread, so the dialog doesn't freeze.
+            int pageCount = PDFInfoHelper.getPageCount(fileName);
             // Invoke marshals to the UI thread, which owns the grid. Because it blocks, rows are
             // added in input order.
             base.Invoke((MethodInvoker)delegate
             {
-                this.dgvList.Rows.Add(Path.GetFileName(fileName), PDFInfoHelper.getPageCount(fileName), fileName);
+                this.dgvList.Rows.Add(Path.GetFileName(fileName), pageCount, fileName);
             });
         }
 
