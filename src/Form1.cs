@@ -86,7 +86,6 @@ namespace PdfMerger
             DataGridView g = this.dgvMergeList;
             try
             {
-                int num = g.Rows.Count;
                 int rowIndex = g.SelectedCells[0].OwningRow.Index;
                 if (rowIndex == 0)
                 {
@@ -141,10 +140,8 @@ namespace PdfMerger
             DataGridView g = this.dgvMergeList;
             try
             {
-                int num = g.Rows.Count;
                 // Only the row owning the first selected cell is removed.
                 int rowIndex = g.SelectedCells[0].OwningRow.Index;
-                int colIndex = g.SelectedCells[0].OwningColumn.Index;
                 DataGridViewRowCollection idl = g.Rows;
                 DataGridViewRow temp = idl[rowIndex];
                 idl.Remove(temp);
