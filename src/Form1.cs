@@ -93,12 +93,12 @@ namespace PdfMerger
                 }
                 // The column is saved before Remove, because removing the row drops its selection.
                 int colIndex = g.SelectedCells[0].OwningColumn.Index;
-                DataGridViewRowCollection idl = g.Rows;
-                DataGridViewRow temp = idl[rowIndex];
-                idl.Remove(temp);
+                DataGridViewRowCollection rows = g.Rows;
+                DataGridViewRow row = rows[rowIndex];
+                rows.Remove(row);
                 // After removal the preceding row still sits at rowIndex - 1, so inserting there
                 // puts this row just above it.
-                idl.Insert(rowIndex - 1, temp);
+                rows.Insert(rowIndex - 1, row);
                 g.ClearSelection();
                 // Reselecting the moved row lets repeated clicks keep moving the same entry.
                 g.Rows[rowIndex - 1].Cells[colIndex].Selected = true;
@@ -113,20 +113,20 @@ namespace PdfMerger
             DataGridView g = this.dgvMergeList;
             try
             {
-                int num = g.Rows.Count;
+                int rowCount = g.Rows.Count;
                 int rowIndex = g.SelectedCells[0].OwningRow.Index;
                 // The last row returns early because rowIndex + 1 would be past the end of the
                 // collection once the row is removed.
-                if (rowIndex == num - 1)
+                if (rowIndex == rowCount - 1)
                 {
                     return;
                 }
                 int colIndex = g.SelectedCells[0].OwningColumn.Index;
-                DataGridViewRowCollection idl = g.Rows;
-                DataGridViewRow temp = idl[rowIndex];
-                idl.Remove(temp);
+                DataGridViewRowCollection rows = g.Rows;
+                DataGridViewRow row = rows[rowIndex];
+                rows.Remove(row);
                 // Rows A,B,C with B at 1: removing gives A,C, and inserting at 2 gives A,C,B.
-                idl.Insert(rowIndex + 1, temp);
+                rows.Insert(rowIndex + 1, row);
                 g.ClearSelection();
                 g.Rows[rowIndex + 1].Cells[colIndex].Selected = true;
             }
@@ -142,9 +142,9 @@ namespace PdfMerger
             {
                 // Only the row owning the first selected cell is removed.
                 int rowIndex = g.SelectedCells[0].OwningRow.Index;
-                DataGridViewRowCollection idl = g.Rows;
-                DataGridViewRow temp = idl[rowIndex];
-                idl.Remove(temp);
+                DataGridViewRowCollection rows = g.Rows;
+                DataGridViewRow row = rows[rowIndex];
+                rows.Remove(row);
             }
             catch
             {
@@ -165,14 +165,14 @@ namespace PdfMerger
             }
             List<string> list = new List<string>();
             // Paths are collected in the grid's current row order.
-            foreach (DataGridViewRow value2 in this.dgvMergeList.Rows)
+            foreach (DataGridViewRow row in this.dgvMergeList.Rows)
             {
-                list.Add((string)value2.Cells["colAbsoluteFilePath"].Value);
+                list.Add((string)row.Cells["colAbsoluteFilePath"].Value);
             }
             this.rtbMessage.ForeColor = Color.Green;
             this.rtbMessage.Text = "Processing....\n";
-            PDFMergerForm pDFMergerForm = new PDFMergerForm(list, this.saveFileDialog1.FileName);
-            if (pDFMergerForm.ShowDialog() == DialogResult.OK)
+            PDFMergerForm pdfMergerForm = new PDFMergerForm(list, this.saveFileDialog1.FileName);
+            if (pdfMergerForm.ShowDialog() == DialogResult.OK)
             {
                 this.rtbMessage.AppendText("Combined");
                 // Opens the output file with the program the shell associates with it.
