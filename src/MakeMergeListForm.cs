@@ -78,25 +78,21 @@ namespace PdfMerger
 
         private void addToListThread()
         {
-            string[] array = this.mFileList;
-            foreach (string text in array)
+            foreach (string fileName in this.mFileList)
             {
                 // ToLower makes the check case-insensitive, so "A.PDF" is accepted.
-                if (!(Path.GetExtension(text).ToLower() != ".pdf"))
+                if (Path.GetExtension(fileName).ToLower() == ".pdf")
                 {
                     try
                     {
-                        this.addFileName(text);
+                        this.addFileName(fileName);
                     }
                     catch (Exception)
                     {
                         // A corrupt, locked or unreadable file is skipped like a non-PDF path.
                         continue;
                     }
-                    MakeMergeListForm makeMergeListForm = this;
-                    int num = makeMergeListForm.mCurrentCount + 1;
-                    makeMergeListForm.mCurrentCount = num;
-                    this.setProgressBar(num);
+                    this.setProgressBar(++this.mCurrentCount);
                 }
             }
             this.Exit();
